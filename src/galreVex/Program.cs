@@ -9,6 +9,7 @@ using Microsoft.Win32;
 using System.Collections;
 using System.Drawing;
 using valdanix;
+using GlobalHotkeys = valdanix.GlobalHotkeys;
 using Org.Mentalis.Utilities;
 
 namespace galreVex
@@ -906,12 +907,13 @@ namespace galreVex
             else
             {
                 // unregister actions hotkey
+                bool bRemoved = false;
                 foreach (GlobalHotkeys.valdanixGlobalHotkeys.HotkeyConfig hkConfig in new ArrayList(slHotkey.GetValueList()))
                 {
                     if (hkConfig.HK_Action == sAction)
-                        deleteHotkey(hkConfig.HK_ID);
+                        bRemoved = deleteHotkey(hkConfig.HK_ID);
                 }
-                return false;
+                return bRemoved;
             }
         }
 

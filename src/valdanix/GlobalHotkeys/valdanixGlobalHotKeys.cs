@@ -160,6 +160,11 @@ namespace valdanix.GlobalHotkeys
             Alt = 1, Ctrl = 2, Shift = 4, WIN = 8
         }
 
+        public const int MOD_ALT = (int)enmModifiers.Alt;
+        public const int MOD_CONTROL = (int)enmModifiers.Ctrl;
+        public const int MOD_SHIFT = (int)enmModifiers.Shift;
+        public const int MOD_WIN = (int)enmModifiers.WIN;
+
         /* getModNames */
         public string getModNames(int iModsum)
         {
