@@ -249,7 +249,7 @@ namespace galreVex.Tests
         }
 
         [Fact]
-        public void IniLoadsSettingsAndHotkeysAndIsWrittenBack()
+        public void IniLoadsSettingsAndHotkeysRegistersThemWithTheActiveFormAndIsWrittenBack()
         {
             File.WriteAllLines(IniFile, new[] {
                 "# comment", "' comment", "; comment=ignored",
@@ -264,6 +264,8 @@ namespace galreVex.Tests
             valdanixGlobalHotkeys.HotkeyConfig reboot = (valdanixGlobalHotkeys.HotkeyConfig)Program.slHotkey[(int)Program.getHotkeyId("Reboot")];
             Assert.Equal(Keys.F5, reboot.HK_Key);
             Assert.Equal(3, reboot.HK_Mod);
+            frmMain main = ShowMain();
+            Assert.Contains(string.Format("RegisterHotKey hWnd=0x{0:x} id=", main.Handle.ToInt64()), Reached());
 
             File.Delete(IniFile);
             Program.saveIni();
