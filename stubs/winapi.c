@@ -108,9 +108,9 @@ void LockWorkStation(void)
     report("LockWorkStation");
 }
 
-int ExitWindowsEx(unsigned int uFlags, unsigned int dwReserved)
+int ExitWindowsEx(unsigned int uFlags, unsigned int dwReason)
 {
-    report("ExitWindowsEx uFlags=0x%x dwReserved=0x%x", uFlags, dwReserved);
+    report("ExitWindowsEx uFlags=0x%x dwReason=0x%x", uFlags, dwReason);
     return 1;
 }
 

@@ -53,7 +53,7 @@ namespace Org.Mentalis.Utilities
 		private static extern int AdjustTokenPrivileges(IntPtr TokenHandle, int DisableAllPrivileges, ref TOKEN_PRIVILEGES NewState, int BufferLength, IntPtr PreviousState, IntPtr ReturnLength);
 
 		[DllImport("user32", SetLastError = true)]
-		private static extern int ExitWindowsEx(int uFlags, int dwReserved);
+		private static extern int ExitWindowsEx(int uFlags, int dwReason);
 
 		[DllImport("powrprof", SetLastError = true)]
 		private static extern int SetSuspendState(int Hibernate, int ForceCritical, int DisableWakeEvent);
