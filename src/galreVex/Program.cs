@@ -197,7 +197,7 @@ namespace galreVex
         public enum enmKeys
         {
             None,
-            F1, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, D0, D1, D2, D3, D4, D5, D6, D7, D8, D9, NumLock, NumPad0, NumPad1, NumPad2, NumPad3, NumPad4, NumPad5, NumPad6, NumPad7, NumPad8, NumPad9, Sleep, Scroll, Print, Delete, Insert, Home, End, Up, Down, Left, Right, PageDown, PageUp, Add, Divide, Multiply, Substract, Back, CapsLock, Decimal, Enter, Escape, Return, Space, Tab, BrowserBack, BrowserFavorites, BrowserForward, BrowserHome, BrowserRefresh, BrowserSearch, BrowserStop, MediaNextTrack, MediaPlayPause, MediaPreviousTrack, MediaStop, Pause, Play, VolumeDown, VolumeMute, VolumeUp, LButton, RButton, XButton1, XButton2, Oem1, Oem2, Oem3, Oem4, Oem5, Oem6, Oem7, Oem8, Oem102, OemBackslash, Oemcomma, OemMinus, OemOpenBrackets, OemCloseBrackets, OemPeriod, OemPipe, Oemplus, OemQuestion, OemQuotes, OemSemicolon, Oemtilde
+            F1, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, D0, D1, D2, D3, D4, D5, D6, D7, D8, D9, NumLock, NumPad0, NumPad1, NumPad2, NumPad3, NumPad4, NumPad5, NumPad6, NumPad7, NumPad8, NumPad9, Sleep, Scroll, Print, Delete, Insert, Home, End, Up, Down, Left, Right, PageDown, PageUp, Add, Divide, Multiply, Subtract, Back, CapsLock, Decimal, Enter, Escape, Return, Space, Tab, BrowserBack, BrowserFavorites, BrowserForward, BrowserHome, BrowserRefresh, BrowserSearch, BrowserStop, MediaNextTrack, MediaPlayPause, MediaPreviousTrack, MediaStop, Pause, Play, VolumeDown, VolumeMute, VolumeUp, LButton, RButton, XButton1, XButton2, Oem1, Oem2, Oem3, Oem4, Oem5, Oem6, Oem7, Oem8, Oem102, OemBackslash, Oemcomma, OemMinus, OemOpenBrackets, OemCloseBrackets, OemPeriod, OemPipe, Oemplus, OemQuestion, OemQuotes, OemSemicolon, Oemtilde
         }
 
         /// <summary>
@@ -509,6 +509,7 @@ namespace galreVex
             saveMyFormData(frmActive);
             frmSett newsfrm = new frmSett(frmActive);
             newsfrm.ShowDialog();
+            newsfrm.Dispose();
         }
 
         static private void trayCmdClose_Click(object sender, EventArgs e)
@@ -571,10 +572,9 @@ namespace galreVex
                                             // Takes the text between "HK_" and the separator, e.g.
                                             // "HK_Reboot=R+3" gives "Reboot".
                                             newHK.HK_Action = sLine.Substring(3, sLine.Length - (sLine.Length - i) - 3);
-                                            // The key name is looked up in enmKeys, not in Keys,
-                                            // and the result is cast by number, so only names
-                                            // listed in enmKeys parse.
-                                            newHK.HK_Key = (Keys)Enum.Parse(typeof(enmKeys), sLine.Substring(i + 1, lin - i - 1));
+                                            // The key is a Keys name, as "R" above, or the number
+                                            // that saveIni writes.
+                                            newHK.HK_Key = (Keys)Enum.Parse(typeof(Keys), sLine.Substring(i + 1, lin - i - 1));
                                             // The modifier is a sum of bits (1 Alt, 2 Control, 4
                                             // Shift, 8 Win); "R+3" means Alt+Control.
                                             newHK.HK_Mod = Convert.ToInt32(sLine.Substring(lin + 1, sLine.Length - lin - 1));
@@ -645,8 +645,7 @@ namespace galreVex
                     }
                     foreach (GlobalHotkeys.valdanixGlobalHotkeys.HotkeyConfig hotkey in slHotkey.GetValueList())
                     {
-                        // The key is written as its number from Keys, while loadIni looks the text
-                        // up by name in enmKeys.
+                        // The key is written as its number from Keys, which loadIni reads back.
                         swIniFile.WriteLine("{0}" + cValueSeparator + "{1}", "HK_" + hotkey.HK_Action, (int)hotkey.HK_Key + "+" + hotkey.HK_Mod);
                     }
 

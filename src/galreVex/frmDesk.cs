@@ -481,9 +481,8 @@ public class frmDesk : Form
 				this.MouseMoving = true;
 				
 				// Increments the number after ": " in the hidden label; this relies on the text
-				// keeping the "MMoving-Event: n" shape set in the constructor and throws once n
-				// passes Int16.MaxValue (32767).
-				label1.Text = label1.Text.Substring(0, label1.Text.IndexOf(':') + 2) + Convert.ToString(Convert.ToInt16(label1.Text.Substring(label1.Text.IndexOf(':') + 2, label1.Text.Length - ((label1.Text.IndexOf(':') + 2)))) + 1);
+				// keeping the "MMoving-Event: n" shape set in the constructor.
+				label1.Text = label1.Text.Substring(0, label1.Text.IndexOf(':') + 2) + Convert.ToString(Convert.ToInt32(label1.Text.Substring(label1.Text.IndexOf(':') + 2, label1.Text.Length - ((label1.Text.IndexOf(':') + 2)))) + 1);
 			}
 		}
 

@@ -578,6 +578,7 @@ namespace galreVex
             Program.saveMyFormData(this);
             frmSett newSettFrm = new frmSett(this);
             newSettFrm.ShowDialog();
+            newSettFrm.Dispose();
         }
 
         /// <summary>

@@ -9,7 +9,7 @@ namespace galreVex
     public partial class frmSett : Form
     {
         private frmDesk frmParentDesk;
-        private frmMain frmParent = new frmMain(null);
+        private frmMain frmParent;
         private valdanixGlobalHotkeys valdanixHotkeys = new valdanixGlobalHotkeys();
 
         public frmSett(Form f)
@@ -17,7 +17,7 @@ namespace galreVex
             InitializeComponent();
             // The exact runtime type decides the parent. Any form that is not a frmMain is cast to
             // frmDesk.
-            if (f.GetType() == frmParent.GetType())
+            if (f.GetType() == typeof(frmMain))
                 frmParent = (frmMain)f;
             else
                 frmParentDesk = (frmDesk)f;

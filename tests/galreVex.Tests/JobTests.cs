@@ -154,8 +154,11 @@ namespace galreVex.Tests
             frmDesk desk = new frmDesk(new frmMain(null));
             desk.Show();
             PictureBox icon = Find<PictureBox>(desk, "picShutdown");
+            Label moves = Find<Label>(desk, "label1");
+            moves.Text = "MMoving-Event: 32768";
             Invoke(icon, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
             Invoke(icon, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 9, 7, 0));
+            Assert.Equal("MMoving-Event: 32769", moves.Text);
             Invoke(icon, "OnClick", EventArgs.Empty);
             Invoke(icon, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 9, 7, 0));
             Assert.DoesNotContain("ExitWindowsEx", Reached());
@@ -227,6 +230,9 @@ namespace galreVex.Tests
 
             Assert.True(Program.setGlobalHotkey("ShutDown", Keys.None, 0, sett));
             Assert.Empty(Program.slHotkey);
+
+            ApplyHotkey(sett, "Lock", "Subtract", false, false);
+            Assert.Contains("fsModifiers=0x0 vk=0x6d -> 1", Reached());
         }
 
         [Fact]
@@ -254,7 +260,7 @@ namespace galreVex.Tests
             File.WriteAllLines(IniFile, new[] {
                 "# comment", "' comment", "; comment=ignored",
                 "Language=deutsch", "confirms=True",
-                "HK_Reboot=116+3", "HK_Lock=F5" });
+                "HK_Reboot=116+3", "HK_ShutDown=R+2", "HK_Lock=F5" });
             Program.loadIni();
             Assert.Equal("deutsch", Program.kvSettings["Language"]);
             Assert.Equal("Abmelden", Program.kvMessages["btnLogoff"]);
@@ -264,6 +270,7 @@ namespace galreVex.Tests
             valdanixGlobalHotkeys.HotkeyConfig reboot = (valdanixGlobalHotkeys.HotkeyConfig)Program.slHotkey[(int)Program.getHotkeyId("Reboot")];
             Assert.Equal(Keys.F5, reboot.HK_Key);
             Assert.Equal(3, reboot.HK_Mod);
+            Assert.Equal(Keys.R, ((valdanixGlobalHotkeys.HotkeyConfig)Program.slHotkey[(int)Program.getHotkeyId("ShutDown")]).HK_Key);
             frmMain main = ShowMain();
             Assert.Contains(string.Format("RegisterHotKey hWnd=0x{0:x} id=", main.Handle.ToInt64()), Reached());
 
@@ -273,6 +280,7 @@ namespace galreVex.Tests
             Assert.Contains("Language=deutsch", ini);
             Assert.Contains("HK_Lock=F5", ini);
             Assert.Contains("HK_Reboot=116+3", ini);
+            Assert.Contains("HK_ShutDown=82+2", ini);
         }
 
         [Fact]

@@ -112,10 +112,11 @@ namespace valdanix.GlobalHotkeys
                 // Id 0 stands for no hotkey, so false is returned without calling into Windows.
                 if (hotkeyID != 0)
                 {
-                    // The hotkey is released before its atom is deleted. If frmParent was never
-                    // set, the exception is caught and false is returned.
-                    UnregisterHotKey(frmParent.Handle, hotkeyID);
+                    // The atom is deleted first, so the reference a predicted id holds is
+                    // released even before any form registered a hotkey. If frmParent was never
+                    // set, the exception is then caught and false is returned.
                     GlobalDeleteAtom(hotkeyID);
+                    UnregisterHotKey(frmParent.Handle, hotkeyID);
                     rueck = true;
                 }
                 else
@@ -137,7 +138,8 @@ namespace valdanix.GlobalHotkeys
             try
             {
                 // Builds the same atom string as RegisterGlobalHotkey, so the result equals the id
-                // a registration would get. Each call adds a reference to that atom.
+                // a registration would get. Each call adds a reference to that atom, which
+                // UnregisterGlobalHotKey releases.
                 id = GlobalAddAtom(hotkey.ToString() + modifiers.ToString());
                 if (id == 0) throw new Exception(
                     "Unable to generate unique hotkey ID. Error code: "
