@@ -14,16 +14,16 @@ using Xunit;
 namespace galreVex.Tests
 {
     /// <summary>
-    /// One test for each job of galreVex, through its forms and Program as Main joins them. What
-    /// reached Windows is read from the stand-in's log (WINAPI_STANDIN_LOG).
+    /// Tests galreVex through its forms and Program as Main joins them. What reached Windows is
+    /// read from the stand-in's log (WINAPI_STANDIN_LOG).
     /// </summary>
-    public class JobTests : IDisposable
+    public class galreVexTests : IDisposable
     {
         static readonly string AppData = Path.Combine(Path.GetTempPath(), "galreVex.Tests." + Process.GetCurrentProcess().Id);
         static readonly string StandInLog = Path.Combine(AppData, "winapi.log");
         static readonly string IniFile = Path.Combine(AppData, "galreVex", "galreVex.ini");
 
-        public JobTests()
+        public galreVexTests()
         {
             Directory.CreateDirectory(Path.GetDirectoryName(IniFile));
             File.WriteAllText(StandInLog, "");
