@@ -30,7 +30,7 @@ public class frmDesk : Form
 
 	private System.Windows.Forms.PictureBox picClose;
 
-	private System.Windows.Forms.Label label1;
+	private System.Windows.Forms.Label labMoveEvents;
 
 	private System.Windows.Forms.ToolTip toolTipDesk;
 
@@ -40,7 +40,7 @@ public class frmDesk : Form
 
 	private frmMain frmParent = null;
 
-	private Point	MouseClick;
+	private Point	MouseClickPoint;
 
 	private Boolean MouseClickActive;
 
@@ -83,7 +83,7 @@ public class frmDesk : Form
 		this.picHibernate = new System.Windows.Forms.PictureBox();
 		this.picShowMain = new System.Windows.Forms.PictureBox();
 		this.picClose = new System.Windows.Forms.PictureBox();
-		this.label1 = new System.Windows.Forms.Label();
+		this.labMoveEvents = new System.Windows.Forms.Label();
 		this.toolTipDesk = new System.Windows.Forms.ToolTip(this.components);
 		((System.ComponentModel.ISupportInitialize)(this.picSwitch)).BeginInit();
 		((System.ComponentModel.ISupportInitialize)(this.picShutdown)).BeginInit();
@@ -106,10 +106,10 @@ public class frmDesk : Form
 		this.picSwitch.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
 		this.picSwitch.TabIndex = 1;
 		this.picSwitch.TabStop = false;
-		this.picSwitch.MouseMove += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseMove);
+		this.picSwitch.MouseMove += new System.Windows.Forms.MouseEventHandler(this.pic_MouseMove);
 		this.picSwitch.Click += new System.EventHandler(this.picSwitch_Click);
-		this.picSwitch.MouseDown += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseDown);
-		this.picSwitch.MouseUp += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseUp);
+		this.picSwitch.MouseDown += new System.Windows.Forms.MouseEventHandler(this.pic_MouseDown);
+		this.picSwitch.MouseUp += new System.Windows.Forms.MouseEventHandler(this.pic_MouseUp);
 		// 
 		// picShutdown
 		// 
@@ -123,10 +123,10 @@ public class frmDesk : Form
 		this.picShutdown.TabIndex = 3;
 		this.picShutdown.TabStop = false;
 		this.picShutdown.Tag = "";
-		this.picShutdown.MouseMove += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseMove);
+		this.picShutdown.MouseMove += new System.Windows.Forms.MouseEventHandler(this.pic_MouseMove);
 		this.picShutdown.Click += new System.EventHandler(this.picShutdown_Click);
-		this.picShutdown.MouseDown += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseDown);
-		this.picShutdown.MouseUp += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseUp);
+		this.picShutdown.MouseDown += new System.Windows.Forms.MouseEventHandler(this.pic_MouseDown);
+		this.picShutdown.MouseUp += new System.Windows.Forms.MouseEventHandler(this.pic_MouseUp);
 		// 
 		// picRestart
 		// 
@@ -137,10 +137,10 @@ public class frmDesk : Form
 		this.picRestart.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
 		this.picRestart.TabIndex = 4;
 		this.picRestart.TabStop = false;
-		this.picRestart.MouseMove += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseMove);
+		this.picRestart.MouseMove += new System.Windows.Forms.MouseEventHandler(this.pic_MouseMove);
 		this.picRestart.Click += new System.EventHandler(this.picRestart_Click);
-		this.picRestart.MouseDown += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseDown);
-		this.picRestart.MouseUp += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseUp);
+		this.picRestart.MouseDown += new System.Windows.Forms.MouseEventHandler(this.pic_MouseDown);
+		this.picRestart.MouseUp += new System.Windows.Forms.MouseEventHandler(this.pic_MouseUp);
 		// 
 		// picLogoff
 		// 
@@ -152,10 +152,10 @@ public class frmDesk : Form
 		this.picLogoff.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
 		this.picLogoff.TabIndex = 5;
 		this.picLogoff.TabStop = false;
-		this.picLogoff.MouseMove += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseMove);
+		this.picLogoff.MouseMove += new System.Windows.Forms.MouseEventHandler(this.pic_MouseMove);
 		this.picLogoff.Click += new System.EventHandler(this.picLogoff_Click);
-		this.picLogoff.MouseDown += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseDown);
-		this.picLogoff.MouseUp += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseUp);
+		this.picLogoff.MouseDown += new System.Windows.Forms.MouseEventHandler(this.pic_MouseDown);
+		this.picLogoff.MouseUp += new System.Windows.Forms.MouseEventHandler(this.pic_MouseUp);
 		// 
 		// picLock
 		// 
@@ -166,10 +166,10 @@ public class frmDesk : Form
 		this.picLock.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
 		this.picLock.TabIndex = 5;
 		this.picLock.TabStop = false;
-		this.picLock.MouseMove += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseMove);
+		this.picLock.MouseMove += new System.Windows.Forms.MouseEventHandler(this.pic_MouseMove);
 		this.picLock.Click += new System.EventHandler(this.picLock_Click);
-		this.picLock.MouseDown += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseDown);
-		this.picLock.MouseUp += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseUp);
+		this.picLock.MouseDown += new System.Windows.Forms.MouseEventHandler(this.pic_MouseDown);
+		this.picLock.MouseUp += new System.Windows.Forms.MouseEventHandler(this.pic_MouseUp);
 		// 
 		// picStandby
 		// 
@@ -180,10 +180,10 @@ public class frmDesk : Form
 		this.picStandby.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
 		this.picStandby.TabIndex = 6;
 		this.picStandby.TabStop = false;
-		this.picStandby.MouseMove += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseMove);
+		this.picStandby.MouseMove += new System.Windows.Forms.MouseEventHandler(this.pic_MouseMove);
 		this.picStandby.Click += new System.EventHandler(this.picStandby_Click);
-		this.picStandby.MouseDown += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseDown);
-		this.picStandby.MouseUp += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseUp);
+		this.picStandby.MouseDown += new System.Windows.Forms.MouseEventHandler(this.pic_MouseDown);
+		this.picStandby.MouseUp += new System.Windows.Forms.MouseEventHandler(this.pic_MouseUp);
 		// 
 		// picHibernate
 		// 
@@ -194,10 +194,10 @@ public class frmDesk : Form
 		this.picHibernate.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
 		this.picHibernate.TabIndex = 6;
 		this.picHibernate.TabStop = false;
-		this.picHibernate.MouseMove += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseMove);
+		this.picHibernate.MouseMove += new System.Windows.Forms.MouseEventHandler(this.pic_MouseMove);
 		this.picHibernate.Click += new System.EventHandler(this.picHibernate_Click);
-		this.picHibernate.MouseDown += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseDown);
-		this.picHibernate.MouseUp += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseUp);
+		this.picHibernate.MouseDown += new System.Windows.Forms.MouseEventHandler(this.pic_MouseDown);
+		this.picHibernate.MouseUp += new System.Windows.Forms.MouseEventHandler(this.pic_MouseUp);
 		// 
 		// picShowMain
 		// 
@@ -208,10 +208,10 @@ public class frmDesk : Form
 		this.picShowMain.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
 		this.picShowMain.TabIndex = 7;
 		this.picShowMain.TabStop = false;
-		this.picShowMain.MouseMove += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseMove);
+		this.picShowMain.MouseMove += new System.Windows.Forms.MouseEventHandler(this.pic_MouseMove);
 		this.picShowMain.Click += new System.EventHandler(this.picShowMain_Click);
-		this.picShowMain.MouseDown += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseDown);
-		this.picShowMain.MouseUp += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseUp);
+		this.picShowMain.MouseDown += new System.Windows.Forms.MouseEventHandler(this.pic_MouseDown);
+		this.picShowMain.MouseUp += new System.Windows.Forms.MouseEventHandler(this.pic_MouseUp);
 		// 
 		// picClose
 		// 
@@ -222,20 +222,20 @@ public class frmDesk : Form
 		this.picClose.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
 		this.picClose.TabIndex = 8;
 		this.picClose.TabStop = false;
-		this.picClose.MouseMove += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseMove);
+		this.picClose.MouseMove += new System.Windows.Forms.MouseEventHandler(this.pic_MouseMove);
 		this.picClose.Click += new System.EventHandler(this.picClose_Click);
-		this.picClose.MouseDown += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseDown);
-		this.picClose.MouseUp += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseUp);
+		this.picClose.MouseDown += new System.Windows.Forms.MouseEventHandler(this.pic_MouseDown);
+		this.picClose.MouseUp += new System.Windows.Forms.MouseEventHandler(this.pic_MouseUp);
 		// 
-		// label1
+		// labMoveEvents
 		// 
-		this.label1.AutoSize = true;
-		this.label1.Location = new System.Drawing.Point(9, 152);
-		this.label1.Name = "label1";
-		this.label1.Size = new System.Drawing.Size(35, 13);
-		this.label1.TabIndex = 9;
-		this.label1.Text = "label1";
-		this.label1.Visible = false;
+		this.labMoveEvents.AutoSize = true;
+		this.labMoveEvents.Location = new System.Drawing.Point(9, 152);
+		this.labMoveEvents.Name = "labMoveEvents";
+		this.labMoveEvents.Size = new System.Drawing.Size(35, 13);
+		this.labMoveEvents.TabIndex = 9;
+		this.labMoveEvents.Text = "label1";
+		this.labMoveEvents.Visible = false;
 		// 
 		// toolTipDesk
 		// 
@@ -252,7 +252,7 @@ public class frmDesk : Form
 		this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 		this.BackColor = System.Drawing.Color.Fuchsia;
 		this.ClientSize = new System.Drawing.Size(107, 202);
-		this.Controls.Add(this.label1);
+		this.Controls.Add(this.labMoveEvents);
 		this.Controls.Add(this.picClose);
 		this.Controls.Add(this.picShowMain);
 		this.Controls.Add(this.picHibernate);
@@ -345,7 +345,7 @@ public class frmDesk : Form
 		this.MouseMoving = false;
 		this.MouseClickActive = false;
 		
-		this.label1.Text = "MMoving-Event: 0";
+		this.labMoveEvents.Text = "MMoving-Event: 0";
 	}
 	
 	#endregion
@@ -440,24 +440,24 @@ public class frmDesk : Form
 	
 	#endregion
 
-	#region " panel2_MouseDown "
+	#region " pic_MouseDown "
 
-	private void panel2_MouseDown(Object sender, MouseEventArgs e)
+	private void pic_MouseDown(Object sender, MouseEventArgs e)
 	{
 		picObj = (PictureBox)sender;
 		// Converts the press position to form coordinates by adding the icon's offset, since every
 		// icon shares these handlers.
-		MouseClick.X = e.X + picObj.Left;
-		MouseClick.Y = e.Y + picObj.Top;
+		MouseClickPoint.X = e.X + picObj.Left;
+		MouseClickPoint.Y = e.Y + picObj.Top;
 
 		this.MouseClickActive = true;
 	}
 	
 	#endregion
 
-	#region " panel2_MouseUp "
+	#region " pic_MouseUp "
 
-	private void panel2_MouseUp(Object sender, MouseEventArgs e)
+	private void pic_MouseUp(Object sender, MouseEventArgs e)
 	{
 		this.MouseClickActive = false;
 		// Clearing MouseMoving here, before Click fires, would let a drag end in an action; the
@@ -467,31 +467,31 @@ public class frmDesk : Form
 	
 	#endregion
 
-	#region " panel2_MouseMove "
+	#region " pic_MouseMove "
 
-	private void panel2_MouseMove(Object sender, MouseEventArgs e)
+	private void pic_MouseMove(Object sender, MouseEventArgs e)
 	{
 		if (this.MouseClickActive == true)
 		{
 			// Drag detection: a move only counts once the pointer's form-relative position differs
 			// from where the button went down, so a plain click with no motion leaves MouseMoving
 			// false and the click handlers still run.
-			if ((!(MouseClick.X == (e.X + picObj.Left))) | (!(MouseClick.Y == (e.Y + picObj.Top))))
+			if ((!(MouseClickPoint.X == (e.X + picObj.Left))) | (!(MouseClickPoint.Y == (e.Y + picObj.Top))))
 			{
 				this.MouseMoving = true;
 				
 				// Increments the number after ": " in the hidden label; this relies on the text
 				// keeping the "MMoving-Event: n" shape set in the constructor.
-				label1.Text = label1.Text.Substring(0, label1.Text.IndexOf(':') + 2) + Convert.ToString(Convert.ToInt32(label1.Text.Substring(label1.Text.IndexOf(':') + 2, label1.Text.Length - ((label1.Text.IndexOf(':') + 2)))) + 1);
+				labMoveEvents.Text = labMoveEvents.Text.Substring(0, labMoveEvents.Text.IndexOf(':') + 2) + Convert.ToString(Convert.ToInt32(labMoveEvents.Text.Substring(labMoveEvents.Text.IndexOf(':') + 2, labMoveEvents.Text.Length - ((labMoveEvents.Text.IndexOf(':') + 2)))) + 1);
 			}
 		}
 
 		if (e.Button == MouseButtons.Left)
 		{
 			// Keeps the grab point under the cursor, e.g. cursor at screen (500,300) with grab
-			// offset (20,15) puts the form at (480,285). MouseClick must have been set by
+			// offset (20,15) puts the form at (480,285). MouseClickPoint must have been set by
 			// MouseDown first.
-			Point Pos = new Point(Control.MousePosition.X - MouseClick.X, Control.MousePosition.Y - MouseClick.Y);
+			Point Pos = new Point(Control.MousePosition.X - MouseClickPoint.X, Control.MousePosition.Y - MouseClickPoint.Y);
 			// Moves whichever form is active, not necessarily this one; ActiveForm is null if the
 			// application has no active window.
 			Form.ActiveForm.Location = Pos;

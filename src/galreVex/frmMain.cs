@@ -301,7 +301,7 @@ namespace galreVex
             this.toolTipMain.ReshowDelay = 100;
             this.toolTipMain.ToolTipIcon = System.Windows.Forms.ToolTipIcon.Info;
             this.toolTipMain.ToolTipTitle = "ToolTip";
-            this.toolTipMain.Popup += new System.Windows.Forms.PopupEventHandler(this.tipLogoff_Popup);
+            this.toolTipMain.Popup += new System.Windows.Forms.PopupEventHandler(this.toolTipMain_Popup);
             // 
             // btnSettings
             // 
@@ -558,7 +558,7 @@ namespace galreVex
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void tipLogoff_Popup(object sender, PopupEventArgs e)
+        private void toolTipMain_Popup(object sender, PopupEventArgs e)
         {
             // The title follows the text of the control the tip belongs to, so it always matches
             // the current button label.

@@ -154,7 +154,7 @@ namespace galreVex.Tests
             frmDesk desk = new frmDesk(new frmMain(null));
             desk.Show();
             PictureBox icon = Find<PictureBox>(desk, "picShutdown");
-            Label moves = Find<Label>(desk, "label1");
+            Label moves = Find<Label>(desk, "labMoveEvents");
             moves.Text = "MMoving-Event: 32768";
             Invoke(icon, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
             Invoke(icon, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 9, 7, 0));
