@@ -829,11 +829,10 @@ namespace galreVex
             {
                 if (deHotkey.Value.GetType() == typeof(GlobalHotkeys.valdanixGlobalHotkeys.HotkeyConfig))
                 {
-                    GlobalHotkeys.valdanixGlobalHotkeys.HotkeyConfig thisHotkey = new GlobalHotkeys.valdanixGlobalHotkeys.HotkeyConfig();
-                    thisHotkey = (GlobalHotkeys.valdanixGlobalHotkeys.HotkeyConfig)((DictionaryEntry)deHotkey).Value;
-                    if ((thisHotkey).HK_Action == sAction || (thisHotkey.HK_Key == keyHotkey & thisHotkey.HK_Mod == iModifiers))
+                    GlobalHotkeys.valdanixGlobalHotkeys.HotkeyConfig thisHotkey = (GlobalHotkeys.valdanixGlobalHotkeys.HotkeyConfig)deHotkey.Value;
+                    if (thisHotkey.HK_Action == sAction || (thisHotkey.HK_Key == keyHotkey & thisHotkey.HK_Mod == iModifiers))
                     {
-                        return ((GlobalHotkeys.valdanixGlobalHotkeys.HotkeyConfig)((DictionaryEntry)deHotkey).Value).HK_ID;
+                        return thisHotkey.HK_ID;
                     }
                 }
             }
@@ -850,7 +849,7 @@ namespace galreVex
         /// <returns></returns>
         public static bool setGlobalHotkey(string sAction, Keys keyHotkey, int iModifiers, Form frmCaller)
         {
-            if (((int)keyHotkey) != 0)
+            if (keyHotkey != Keys.None)
             {
                 // delete an entry containing the action or the key and mod
                 int hkIdb4 = getHotkeyId(sAction, keyHotkey, iModifiers);
@@ -937,7 +936,7 @@ namespace galreVex
 
         static private void setGlobalHotkeys()
         {
-            GlobalHotkeys.valdanixGlobalHotkeys.HotkeyConfig tmpConfig = new GlobalHotkeys.valdanixGlobalHotkeys.HotkeyConfig();
+            GlobalHotkeys.valdanixGlobalHotkeys.HotkeyConfig tmpConfig;
             // Works on a copy because setGlobalHotkey deletes and re-adds entries in slHotkey
             // while the list is read.
             ArrayList listHotkeys = new ArrayList();
@@ -965,27 +964,22 @@ namespace galreVex
         /// </summary>
         public static void setHotkeyAction(Message m)
         {
-            DialogResult bYesProceed = DialogResult.Yes;
-            if (bYesProceed == DialogResult.Yes)
+            int iHotkeyId = m.WParam.ToInt32();
+            if (slHotkey.ContainsKey(iHotkeyId))
             {
-                int iHotkeyId = m.WParam.ToInt32();
-                if (slHotkey.ContainsKey(iHotkeyId))
+                thisHotKey = (GlobalHotkeys.valdanixGlobalHotkeys.HotkeyConfig)slHotkey[iHotkeyId];
+
+                if (thisHotKey.HK_Action != "Lock")
                 {
-                    thisHotKey = (GlobalHotkeys.valdanixGlobalHotkeys.HotkeyConfig)slHotkey[iHotkeyId];
+                    // The action name must match a RestartOptions member; any other name makes
+                    // Enum.Parse throw.
+                    RestartOptions reop = (RestartOptions)Enum.Parse(typeof(RestartOptions), thisHotKey.HK_Action);
 
-                    if (thisHotKey.HK_Action.ToString() != "Lock")
-                    {
-                        RestartOptions reop = RestartOptions.LogOff;
-                        // The action name must match a RestartOptions member; any other name makes
-                        // Enum.Parse throw.
-                        reop = (RestartOptions)Enum.Parse(typeof(RestartOptions), thisHotKey.HK_Action.ToString());
-
-                        doAction(reop, false);
-                    }
-                    else
-                    {
-                        LockWorkStation();
-                    }
+                    doAction(reop, false);
+                }
+                else
+                {
+                    LockWorkStation();
                 }
             }
         }

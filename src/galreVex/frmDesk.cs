@@ -334,7 +334,7 @@ public class frmDesk : Form
 		// closes itself rather than the main form.
 		if (argForm != null)
 		{			
-			this.fParent = (frmMain)argForm;            
+			this.fParent = argForm;            
             this.meParent = true;
             
             Program.frmActiveForm = this;
@@ -476,7 +476,7 @@ public class frmDesk : Form
 			// Drag detection: a move only counts once the pointer's form-relative position differs
 			// from where the button went down, so a plain click with no motion leaves MouseMoving
 			// false and the click handlers still run.
-			if ((!(MouseClickPoint.X == (e.X + picObj.Left))) | (!(MouseClickPoint.Y == (e.Y + picObj.Top))))
+			if (MouseClickPoint.X != e.X + picObj.Left | MouseClickPoint.Y != e.Y + picObj.Top)
 			{
 				this.MouseMoving = true;
 				
@@ -596,28 +596,19 @@ public class frmDesk : Form
 
 	private void frmDesk_VisibleChanged(object sender, EventArgs e)
 	{
-		Boolean bIsVisible = true;
-
-		Boolean bVisible = base.Visible;
-
 		// Both branches refresh the tray; only on becoming visible are stored window data and
 		// language strings applied first.
-		if (bVisible == false)
+		if (base.Visible == false)
 		{
             Program.trayPop();
 		}
 		else
 		{
-		if (bVisible == bIsVisible)
-		{
-
             Program.setMyFormData(this);
 
             Program.setLanguage(this, this.toolTipDesk);
 
             Program.trayPop();
-
-		}
 		}
 	}
 
@@ -656,9 +647,9 @@ public class frmDesk : Form
 	{
 		base.WndProc(ref m);
 
-		// 0x312 is WM_HOTKEY; the base handler runs first, then the form is brought forward before
-		// the hotkey action is dispatched.
-		if (m.Msg == 0x312)
+		// The base handler runs first, then the form is brought forward before the hotkey action is
+		// dispatched.
+		if (m.Msg == frmMain.WM_HOTKEY)
 		{
 			this.Activate();
             Program.setHotkeyAction(m);

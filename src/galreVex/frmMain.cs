@@ -43,7 +43,7 @@ namespace galreVex
         /// <summary>
         /// Windows-Message fuer Hotkeys (WM_HOTKEY)
         /// </summary>
-        private const int WM_HOTKEY = 0x0312;
+        internal const int WM_HOTKEY = 0x0312;
 
         /// <summary>
         /// Clean up any resources being used.

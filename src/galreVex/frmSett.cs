@@ -117,9 +117,9 @@ namespace galreVex
         protected override void WndProc(ref Message m)
         {
             base.WndProc(ref m);
-            // 0x0312 is the Win32 WM_HOTKEY message. The base handler runs first, then the dialog
-            // comes to the front and the hotkey action is dispatched.
-            if (m.Msg == 0x0312)
+            // The base handler runs first, then the dialog comes to the front and the hotkey action
+            // is dispatched.
+            if (m.Msg == frmMain.WM_HOTKEY)
             {
                 this.Activate();
                 Program.setHotkeyAction(m);            
@@ -136,7 +136,7 @@ namespace galreVex
             Keys pKey = (Keys)kc.ConvertFromString(cmbHotkey.Text);
 
             // Each box adds its flag at most once, so the sum equals a bitwise OR of the chosen
-            // modifiers. Lines 176-179 decode the same mask back into the boxes.
+            // modifiers. cmbAction_SelectedIndexChanged decodes the same mask back into the boxes.
             if (chkModAlt.Checked) pModifier += valdanixGlobalHotkeys.MOD_ALT;
             if (chkModShift.Checked) pModifier += valdanixGlobalHotkeys.MOD_SHIFT;
             if (chkModCtrl.Checked) pModifier += valdanixGlobalHotkeys.MOD_CONTROL;
@@ -149,22 +149,21 @@ namespace galreVex
         private void cmbAction_SelectedIndexChanged(object sender, EventArgs e)
         {
             // Actions without a stored id reset the controls to no key and no modifiers.
-            if (Program.slHotkeyID.ContainsValue(cmbAction.Text.ToString()))
+            if (Program.slHotkeyID.ContainsValue(cmbAction.Text))
             {
-                int pID = Program.getHotkeyId(cmbAction.Text.ToString());
+                int pID = Program.getHotkeyId(cmbAction.Text);
 
-                valdanixGlobalHotkeys.HotkeyConfig hksAssigned = new valdanixGlobalHotkeys.HotkeyConfig();
                 if (Program.slHotkey.ContainsKey(pID))
                 {
-                    hksAssigned = (valdanixGlobalHotkeys.HotkeyConfig)Program.slHotkey[pID];
+                    valdanixGlobalHotkeys.HotkeyConfig hksAssigned = (valdanixGlobalHotkeys.HotkeyConfig)Program.slHotkey[pID];
                     // An entry with id 0 leaves the hotkey controls as they were.
                     if (pID != 0)
                     {
                         cmbHotkey.Text = hksAssigned.HK_Key.ToString();
-                        chkModAlt.Checked = Convert.ToBoolean((hksAssigned.HK_Mod & valdanixGlobalHotkeys.MOD_ALT) == valdanixGlobalHotkeys.MOD_ALT);
-                        chkModCtrl.Checked = Convert.ToBoolean((hksAssigned.HK_Mod & valdanixGlobalHotkeys.MOD_CONTROL) == valdanixGlobalHotkeys.MOD_CONTROL);
-                        chkModShift.Checked = Convert.ToBoolean((hksAssigned.HK_Mod & valdanixGlobalHotkeys.MOD_SHIFT) == valdanixGlobalHotkeys.MOD_SHIFT);
-                        chkModWin.Checked = Convert.ToBoolean((hksAssigned.HK_Mod & valdanixGlobalHotkeys.MOD_WIN) == valdanixGlobalHotkeys.MOD_WIN);                    
+                        chkModAlt.Checked = (hksAssigned.HK_Mod & valdanixGlobalHotkeys.MOD_ALT) == valdanixGlobalHotkeys.MOD_ALT;
+                        chkModCtrl.Checked = (hksAssigned.HK_Mod & valdanixGlobalHotkeys.MOD_CONTROL) == valdanixGlobalHotkeys.MOD_CONTROL;
+                        chkModShift.Checked = (hksAssigned.HK_Mod & valdanixGlobalHotkeys.MOD_SHIFT) == valdanixGlobalHotkeys.MOD_SHIFT;
+                        chkModWin.Checked = (hksAssigned.HK_Mod & valdanixGlobalHotkeys.MOD_WIN) == valdanixGlobalHotkeys.MOD_WIN;                    
                     }
                 }
             }

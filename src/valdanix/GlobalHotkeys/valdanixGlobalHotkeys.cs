@@ -53,7 +53,7 @@ namespace valdanix.GlobalHotkeys
         /// </returns>
         public Int16 RegisterGlobalHotkey(HotkeyConfig thisHotKeyConf, System.Windows.Forms.Form frmCaller)
         {
-            return (Int16)this.RegisterGlobalHotkey(thisHotKeyConf.HK_Key, thisHotKeyConf.HK_Mod, frmCaller);
+            return this.RegisterGlobalHotkey(thisHotKeyConf.HK_Key, thisHotKeyConf.HK_Mod, frmCaller);
         }
 
         /// <summary>
@@ -148,7 +148,7 @@ namespace valdanix.GlobalHotkeys
                     return id;
             }
             catch {
-                return (Int16)0;
+                return 0;
             }
 
         }
@@ -179,7 +179,7 @@ namespace valdanix.GlobalHotkeys
             {
                 if ((iModsum & MyMod) == MyMod)
                 {
-                    Addvar = ((addPlus == true) ? "+" : "") + Enum.Parse(typeof(enmModifiers), MyMod.ToString());
+                    Addvar = ((addPlus == true) ? "+" : "") + (enmModifiers)MyMod;
                     ModName = ModName + Addvar;
                     if (addPlus == false) addPlus = true;
                 }
