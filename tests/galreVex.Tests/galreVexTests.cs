@@ -236,6 +236,24 @@ namespace galreVex.Tests
         }
 
         [Fact]
+        public void EveryHotkeyMovesToTheNewActiveForm()
+        {
+            frmMain main = ShowMain();
+            Assert.True(Program.setGlobalHotkey("Lock", Keys.F5, valdanixGlobalHotkeys.MOD_CONTROL, main));
+            Assert.True(Program.setGlobalHotkey("Suspend", Keys.F9, valdanixGlobalHotkeys.MOD_SHIFT | valdanixGlobalHotkeys.MOD_WIN, main));
+            Find<Button>(main, "btnSwitch").PerformClick();
+            Program.setAllFormData();
+            string onDesk = "RegisterHotKey hWnd=0x" + Program.frmActiveForm.Handle.ToString("x") + " id=0x{0:x} fsModifiers=0x{1} vk=0x{2} -> 1";
+            Assert.Contains(string.Format(onDesk, (ushort)Program.getHotkeyId("Lock"), 2, 74), Reached());
+            Assert.Contains(string.Format(onDesk, (ushort)Program.getHotkeyId("Suspend"), "c", 78), Reached());
+
+            File.Delete(IniFile);
+            Program.saveIni();
+            Assert.Contains("HK_Lock=116+2", File.ReadAllText(IniFile));
+            Assert.Contains("HK_Suspend=120+12", File.ReadAllText(IniFile));
+        }
+
+        [Fact]
         public void HotkeyHeldElsewhereLeavesNoEntry()
         {
             frmMain main = ShowMain();

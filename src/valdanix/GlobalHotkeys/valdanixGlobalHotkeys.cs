@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 
@@ -22,11 +23,15 @@ namespace valdanix.GlobalHotkeys
         }
 
         /// <summary>
-        /// Both registering and unregistering use this form's handle. It holds the form from the
-        /// latest RegisterGlobalHotkey call, so a hotkey must be unregistered while this is still
-        /// the form it was registered for.
+        /// Registering uses this form's handle. It holds the form from the latest
+        /// RegisterGlobalHotkey call; unregistering uses the form kept for the id in htForms.
         /// </summary>
         private Form frmParent;
+
+        /// <summary>
+        /// The form each registered id was registered with, so it is unregistered from that form.
+        /// </summary>
+        private Hashtable htForms = new Hashtable();
 
         [DllImport("user32", SetLastError = true)]
         static extern int RegisterHotKey(IntPtr hwnd, int id, int fsModifiers, int vk);
@@ -88,10 +93,11 @@ namespace valdanix.GlobalHotkeys
                 if (RegisterHotKey(frmParent.Handle, id, modifiers, (int)(hotkey)) == 0) throw new Exception(
                     "Unable to register hotkey. Error code: "
                     + Marshal.GetLastWin32Error().ToString());
+                htForms[id] = frmParent;
             }
             catch {
                 // Every failure ends here and returns 0. With id 0 the unregister call does
-                // nothing; otherwise it releases the hotkey and deletes the atom.
+                // nothing; otherwise it deletes the atom.
                 UnregisterGlobalHotKey(id);
                 id = 0;
             }
@@ -113,10 +119,11 @@ namespace valdanix.GlobalHotkeys
                 if (hotkeyID != 0)
                 {
                     // The atom is deleted first, so the reference a predicted id holds is
-                    // released even before any form registered a hotkey. If frmParent was never
-                    // set, the exception is then caught and false is returned.
+                    // released even before any form registered a hotkey. If no form registered
+                    // this id, the exception is then caught and false is returned.
                     GlobalDeleteAtom(hotkeyID);
-                    UnregisterHotKey(frmParent.Handle, hotkeyID);
+                    UnregisterHotKey(((Form)htForms[hotkeyID]).Handle, hotkeyID);
+                    htForms.Remove(hotkeyID);
                     rueck = true;
                 }
                 else
